@@ -78,6 +78,9 @@ public class ProgressManager : Singleton<ProgressManager>
 
     public bool canReviveInGame;
 
+    // 1-based, as SettingsManager reads it.
+    public int difficultyLevel = 1;
+
     string lastUsedSkinName;
     string lastUsedTrailName;
 
@@ -768,8 +771,8 @@ public class ProgressManager : Singleton<ProgressManager>
 
     private void Start()
     {
-        // First launch writes defaults to PlayerPrefs only. In-memory fields stay zero or false
-        // until the next launch reads them, so coin, XP and unlocks read 0 for the first session.
+        // First launch writes the defaults to PlayerPrefs, and every launch then loads the saved
+        // values, so the first session holds the defaults too.
         if (PlayerPrefs.GetInt("StatsFirstTime") == 0)
         {
             PlayerPrefs.SetInt("StatsFirstTime", 1);
@@ -800,7 +803,6 @@ public class ProgressManager : Singleton<ProgressManager>
 
             PlayerPrefs.SetInt("SpinnerCanRevive", 0);
         }
-        else
         {
             coin = PlayerPrefs.GetInt("Coin");
             xp = PlayerPrefs.GetInt("XP");

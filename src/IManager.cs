@@ -1,0 +1,7 @@
+/// <summary>
+/// A manager that GameManager initialises when the game starts.
+/// </summary>
+public interface IManager
+{
+    void Init();
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// A top sold in the shop.
+/// </summary>
+public class SpinnerProduct
+{
+    public enum SpinnerType
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public class TournamentManager : Singleton<TournamentManager>
+{
+    public bool isTournamentMatch;
+}
