@@ -6,6 +6,9 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
+// The tests look at the scene's objects, as the engine's editor would show them.
+[assembly: InternalsVisibleTo("Tests")]
+
 namespace UnityEngine
 {
     public class Object

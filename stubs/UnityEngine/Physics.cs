@@ -13,16 +13,26 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool isKinematic;
 
+        Vector3 pending;
+
         /// <summary>
-        /// Unit mass: an impulse adds to velocity at once, an acceleration over this frame's time.
-        /// A kinematic body ignores forces.
+        /// Unit mass: an impulse changes velocity by force, an acceleration by force over the
+        /// frame's time, both at the next physics step, as in the engine. A kinematic body ignores
+        /// forces.
         /// </summary>
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (!isKinematic)
             {
-                velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
+                pending += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
             }
+        }
+
+        internal void Step(float deltaTime)
+        {
+            velocity += pending;
+            pending = new Vector3();
+            transform.position += velocity * deltaTime;
         }
     }
 
