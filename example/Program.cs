@@ -14,7 +14,7 @@ public static class Program
         GameManager.GameMode mode = args.Length > 0 ? Enum.Parse<GameManager.GameMode>(args[0], true) : GameManager.GameMode.BattleRoyale;
         ArenaScene scene = ArenaScene.Build(mode);
         Vector3 press = new Vector3(540, 960, 0);
-        for (int frame = 0; frame < 3000 && (frame == 0 || Singleton<GameManager>.Instance.gameState == GameManager.GameState.inGame); frame++)
+        for (int frame = 0; frame < 6000 && (frame == 0 || Singleton<GameManager>.Instance.gameState == GameManager.GameState.inGame); frame++)
         {
             Spinner player = Singleton<PlayersManager>.Instance.currentPlayer?.GetComponent<Spinner>();
             Spinner opponent = Singleton<PlayersManager>.Instance.players.Select(p => p.GetComponent<Spinner>())

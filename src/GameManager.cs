@@ -93,12 +93,12 @@ public class GameManager : Singleton<GameManager>
     }
 
     /// <summary>
-    /// Spawns the player at spawn point index and makes it the current player.
+    /// Spawns the player, in its own colour, at spawn point index and makes it the current player.
     /// </summary>
     public void SpawnPlayer(bool move, int index)
     {
         Spinner player = Spawn(spawnPoints[index].position);
-        player.Init(playerName, Spinner.ControllerType.player, Spinner.AIType.aggresive, spawnPoints[index].position, colors[index], move);
+        player.Init(playerName, Spinner.ControllerType.player, Spinner.AIType.aggresive, spawnPoints[index].position, colors[0], move);
         Singleton<PlayersManager>.Instance.currentPlayer = player.gameObject;
     }
 

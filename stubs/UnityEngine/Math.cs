@@ -40,8 +40,6 @@ namespace UnityEngine
         /// t is clamped to 0..1.
         /// </summary>
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Vector2
