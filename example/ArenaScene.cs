@@ -17,6 +17,8 @@ public class ArenaScene
 
     public GameObject outZone;
 
+    public GameObject crown;
+
     readonly HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)>();
 
     public static ArenaScene Build(GameManager.GameMode mode)
@@ -89,9 +91,12 @@ public class ArenaScene
         arena.AddComponent<Arena>().crownPosition = Child(arena, "CrownPosition").transform;
         GameObject hill = new GameObject("Hill");
         hill.AddComponent<Hill>().top = Child(hill, "HillTop").transform;
-        new GameObject("Crown").AddComponent<Crown>();
 
         ArenaScene scene = new ArenaScene();
+        scene.crown = new GameObject("Crown");
+        scene.crown.AddComponent<Crown>();
+        scene.crown.AddComponent<SphereCollider>().isTrigger = true;
+        scene.crown.transform.position = Arena.current.crownPosition.position;
         scene.ground = new GameObject("Ground") { tag = "ground" };
         scene.ground.AddComponent<Collider>();
         scene.outZone = new GameObject("Out") { tag = "out" };
@@ -155,8 +160,9 @@ public class ArenaScene
     }
 
     /// <summary>
-    /// Runs one engine frame, then tells tops that have just met, and tops that have left the
-    /// arena: they leave the out trigger and, unless that broke them, land on the ground.
+    /// Runs one engine frame, then tells tops that have just met, the crown in Crown mode when a
+    /// top has just touched it, and tops that have left the arena: they leave the out trigger and,
+    /// unless that broke them, land on the ground.
     /// </summary>
     public void Step()
     {
@@ -166,16 +172,18 @@ public class ArenaScene
         {
             for (int j = i + 1; j < tops.Count; j++)
             {
-                bool touch = Flat(tops[i].transform.position - tops[j].transform.position).magnitude < Radius(tops[i]) + Radius(tops[j]);
-                if (!touch)
-                {
-                    touching.Remove((tops[i], tops[j]));
-                }
-                else if (touching.Add((tops[i], tops[j])))
+                if (Meet(tops[i], tops[j]))
                 {
                     tops[i].SendMessage("OnCollisionEnter", Hit(tops[i], tops[j]));
                     tops[j].SendMessage("OnCollisionEnter", Hit(tops[j], tops[i]));
                 }
+            }
+        }
+        foreach (GameObject top in tops)
+        {
+            if (Singleton<GameManager>.Instance.gameMode == GameManager.GameMode.Crown && Meet(top, crown))
+            {
+                crown.SendMessage("OnTriggerEnter", top.GetComponent<Collider>());
             }
         }
         foreach (GameObject top in tops.Where(t => !t.GetComponent<Spinner>().isBroken && Flat(t.transform.position).magnitude > arenaRadius))
@@ -186,6 +194,19 @@ public class ArenaScene
                 top.SendMessage("OnCollisionEnter", Land(top));
             }
         }
+    }
+
+    /// <summary>
+    /// True when a and b touch now and did not at the step before.
+    /// </summary>
+    bool Meet(GameObject a, GameObject b)
+    {
+        if (Flat(a.transform.position - b.transform.position).magnitude < Radius(a) + Radius(b))
+        {
+            return touching.Add((a, b));
+        }
+        touching.Remove((a, b));
+        return false;
     }
 
     public Collision Land(GameObject top)

@@ -38,6 +38,10 @@ public static class Program
         Console.WriteLine($"Kills {menu.KillCount}, player size {me.transform.localScale.x:0.00}");
         string screen = menu.reviveCanvas.activeSelf ? "revive" : menu.playerDiesCanvas.activeSelf ? $"death (killer {menu.killerText.text}, rank {menu.rankText.text})" : "in game";
         Console.WriteLine($"Screen: {screen}");
+        if (mode == GameManager.GameMode.Crown)
+        {
+            Console.WriteLine(Crown.current.hasOwner ? $"Crown: held by {Crown.current.king._name}" : "Crown: free");
+        }
         Console.WriteLine($"Progress: coins {progress.GetCoin()}, XP {progress.GetXP()}, level {progress.GetLevel()}, matches {progress.GetTotalMatch()}, wins {progress.GetWins()}, streak {progress.GetCurrentWinStreak()}, last-match wins {progress.GetMatchWinCount()}, kills {progress.GetKillCount()}");
     }
 }

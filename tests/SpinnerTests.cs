@@ -62,10 +62,20 @@ public class SpinnerTests : SceneTests
     {
         Start(GameManager.GameMode.Crown);
         Assert.Same(Crown.current.transform, Top(1).target);
-        Crown.current.hasOwner = true;
-        Crown.current.king = Player;
+        Place(Player, 0, 0);
+        scene.Step();
+        Assert.True(Crown.current.hasOwner && Player.hasCrown);
+        Assert.Same(Player, Crown.current.king);
+        scene.crown.SendMessage("OnTriggerEnter", Top(1).GetComponent<Collider>());
+        Assert.Same(Player, Crown.current.king);
+        Place(Player, 5, 0);
+        Assert.Equal(Player.crownRoot.position, scene.crown.transform.position);
         Game.SpawnAI(new Vector3(), "AI 9", Spinner.ControllerType.AI, Spinner.AIType.center, new Color());
         Assert.Same(Player.spinner, Top(3).target);
+        Break(Player);
+        Frames(0.02f);
+        Assert.False(Crown.current.hasOwner || Crown.current.king);
+        Assert.Equal(Arena.current.crownPosition.position, scene.crown.transform.position);
     }
 
     [Fact]
