@@ -256,8 +256,8 @@ public class Spinner : MonoBehaviour
                 playerIndex = UnityEngine.Random.Range(0, Singleton<PlayersManager>.Instance.players.Count);
                 target = Singleton<PlayersManager>.Instance.players[playerIndex].transform;
                 // Re-rolls until the pick is not this top. If this top is the only entry in
-                // players, the loop never ends.
-                while (target == this.gameObject.transform)
+                // players, the pick stays on this top.
+                while (target == this.gameObject.transform && Singleton<PlayersManager>.Instance.players.Count > 1)
                 {
                     p = UnityEngine.Random.Range(0, Singleton<PlayersManager>.Instance.players.Count);
                     target = Singleton<PlayersManager>.Instance.players[p].transform;
@@ -272,7 +272,7 @@ public class Spinner : MonoBehaviour
         {
             playerIndex = UnityEngine.Random.Range(0, Singleton<PlayersManager>.Instance.players.Count);
             target = Singleton<PlayersManager>.Instance.players[playerIndex].transform;
-            while (target == this.gameObject.transform)
+            while (target == this.gameObject.transform && Singleton<PlayersManager>.Instance.players.Count > 1)
             {
                 p = UnityEngine.Random.Range(0, Singleton<PlayersManager>.Instance.players.Count);
                 target = Singleton<PlayersManager>.Instance.players[p].transform;

@@ -343,6 +343,9 @@ public class SpinnerTests : SceneTests
         Spinner ai = Top(1);
         Break(Player);
         Break(ai);
+        Spinner alone = Top(0);
+        alone.gameObject.SendMessage("OnCollisionEnter", Wall("bounce", new Vector3(1, 0, 0)));
+        Assert.Same(alone.transform, alone.target);
         Frames(1.1f);
         Spinner back = Players.players.Last().GetComponent<Spinner>();
         Assert.Equal(("AI 1", Spinner.AIType.aggresive2, ai.startPosition), (back._name, back.aiType, back.transform.position));
