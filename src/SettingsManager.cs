@@ -103,6 +103,8 @@ public class SettingsManager : Singleton<SettingsManager>, IManager
         // list's count throws.
         Solvovan.SplitRawRemoteSettingsStringWithChar(',', RemoteManager.Instance.difficultyPercentages[level - 1],
             out currentDifficultyRawList);
+        intDictionaryWithID.Clear();
+        possibilitiesDictionaryWithID.Clear();
 
         for (int i = 0; i < currentDifficultyRawList.Count; i++)
         {
@@ -110,8 +112,8 @@ public class SettingsManager : Singleton<SettingsManager>, IManager
             // its index and just gets no weight.
             int.TryParse(currentDifficultyRawList[i], out int finalValue);
 
-            // Keys are overwritten, never removed: if a new level has fewer entries than an
-            // earlier one, the extra keys from the earlier level stay in both dictionaries.
+            // Both dictionaries were cleared above, so a level with fewer entries than an earlier
+            // one keeps none of the earlier level's extra keys.
             if (!intDictionaryWithID.ContainsKey(i))
             {
                 intDictionaryWithID.Add(i, finalValue);

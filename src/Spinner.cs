@@ -1345,8 +1345,9 @@ public class Spinner : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends rage and restores speed from baseSpeed. For AI it then sets a new tactic from the
-    /// settings roll, rescales speed relative to the base type, and picks a new target.
+    /// Ends rage and restores speed from baseSpeed, which an AI gets back even with rage off. For
+    /// AI it then sets a new tactic from the settings roll, rescales speed relative to the base
+    /// type, and picks a new target.
     /// </summary>
     public void ChangeAIType()
     {
@@ -1372,6 +1373,7 @@ public class Spinner : MonoBehaviour
         }
         else
         {
+            speed = baseSpeed;
             NextAITypeID = Singleton<SettingsManager>.Instance.GetRandomAITYPE();
 
             switch (NextAITypeID)

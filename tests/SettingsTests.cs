@@ -34,10 +34,10 @@ public class SettingsTests : SceneTests
     {
         Level(1, "10,20,30,40", "x,5");
         Level(2, "10,20,30,40", "x,5");
-        // The unparsable entry weighs 0, and slots past the shorter level keep the earlier values.
-        Assert.Equal((0, 5, 30, 40), (Settings.defaultCount, Settings.aggresiveCount, Settings.aggresive2Count, Settings.centerCount));
-        Assert.Equal((0f, 0.05f, 0.3f), (Settings.defaultPercentage, Settings.aggresivePercentage, Settings.aggresive2Percentage));
-        Assert.Equal(Enumerable.Repeat(1, 5).Concat(Enumerable.Repeat(2, 30)).Concat(Enumerable.Repeat(3, 40)), Settings.percentagesList);
+        // The unparsable entry weighs 0, and slots past the shorter level keep none of the earlier values.
+        Assert.Equal((0, 5, 0, 0), (Settings.defaultCount, Settings.aggresiveCount, Settings.aggresive2Count, Settings.centerCount));
+        Assert.Equal((0f, 0.05f, 0f), (Settings.defaultPercentage, Settings.aggresivePercentage, Settings.aggresive2Percentage));
+        Assert.Equal(Enumerable.Repeat(1, 5), Settings.percentagesList);
     }
 
     [Fact]
