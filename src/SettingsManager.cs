@@ -67,8 +67,7 @@ public class SettingsManager : Singleton<SettingsManager>, IManager
     {
         GameManager.Instance.playerCount = oponnentCount;
 
-        int diffLevel = ProgressManager.Instance.difficultyLevel;
-        SetCurrentDifficultyLevelSettings(diffLevel);
+        SetCurrentDifficultyLevelSettings(ProgressManager.Instance.difficultyLevel);
     }
 
     public void SetRemoteParameters(bool arenaBool, bool rageBool, bool physicsBool, float rSpeed, float rForce
@@ -124,7 +123,7 @@ public class SettingsManager : Singleton<SettingsManager>, IManager
             }
 
             // Percent to fraction, e.g. "35" becomes 0.35.
-            float floatValue = (float) finalValue / 100.0f;
+            float floatValue = finalValue / 100.0f;
 
             if (!possibilitiesDictionaryWithID.ContainsKey(i))
             {
@@ -176,29 +175,23 @@ public class SettingsManager : Singleton<SettingsManager>, IManager
 
     public int GetPromoPartsPercentages()
     {
-        int returnValue = 0;
-
         if (promoPercentages.Count < 1)
         {
-            return returnValue;
+            return 0;
         }
 
         // Each entry is equally likely, so an id's odds are set by how many times it appears in
         // the list. With no entries this returns 0.
         int randomValue = Random.Range(0, promoPercentages.Count);
 
-        returnValue = promoPercentages[randomValue];
-
-        return returnValue;
+        return promoPercentages[randomValue];
     }
 
     public int GetRandomArenaPartsOnOff()
     {
         // No empty check here: an empty list makes Range return 0 and the index throws.
         int randomValue = Random.Range(0, arenaPartsPercentagesList.Count);
-        int returnValue = arenaPartsPercentagesList[randomValue];
-
-        return returnValue;
+        return arenaPartsPercentagesList[randomValue];
     }
 
     public void SetPercentages()
@@ -214,9 +207,7 @@ public class SettingsManager : Singleton<SettingsManager>, IManager
     public int GetRandomAITYPE()
     {
         int randomValue = Random.Range(0, percentagesList.Count);
-        int returnValue = percentagesList[randomValue];
-
-        return returnValue;
+        return percentagesList[randomValue];
     }
 
     /// <summary>
@@ -226,7 +217,7 @@ public class SettingsManager : Singleton<SettingsManager>, IManager
     public void SetDictionaryValueWithID(int id, int value)
     {
         intDictionaryWithID[id] = value;
-        possibilitiesDictionaryWithID[id] = (float) value / 100.0f;
+        possibilitiesDictionaryWithID[id] = value / 100.0f;
 
         ApplySettings();
     }
