@@ -448,12 +448,12 @@ public class ProgressManager : Singleton<ProgressManager>
     /// Overwrites the stored revive and kill counts rather than adding to them, so each match
     /// replaces the last.
     /// </summary>
-    public void SetEndGameProgress(int r, int k)
+    public void SetEndGameProgress(int revives, int kills)
     {
-        reviveCount = r;
+        reviveCount = revives;
         PlayerPrefs.SetInt("ReviveCount", reviveCount);
 
-        killCount = k;
+        killCount = kills;
         PlayerPrefs.SetInt("KillCount", killCount);
     }
     public void SetWins()
@@ -568,9 +568,9 @@ public class ProgressManager : Singleton<ProgressManager>
         PlayerPrefs.SetInt("SkinUnlockedCount", skinUnlockedCount);
     }
 
-    public void SetTrailUnlocked(int skinid)
+    public void SetTrailUnlocked(int trailid)
     {
-        switch (skinid)
+        switch (trailid)
         {
             case 0:
                 trail_1_Unlocked = true;
@@ -622,15 +622,15 @@ public class ProgressManager : Singleton<ProgressManager>
         PlayerPrefs.SetInt("TrailUnlockedCount", trailUnlockedCount);
     }
 
-    public void SetLastUsedSkin(string s)
+    public void SetLastUsedSkin(string skinName)
     {
-        lastUsedSkinName = s;
+        lastUsedSkinName = skinName;
         PlayerPrefs.SetString("LastUsedSkinName", lastUsedSkinName);
     }
 
-    public void SetLastUsedTrail(string s)
+    public void SetLastUsedTrail(string trailName)
     {
-        lastUsedTrailName = s;
+        lastUsedTrailName = trailName;
         PlayerPrefs.SetString("LastUsedTrailName", lastUsedTrailName);
     }
 
@@ -760,9 +760,9 @@ public class ProgressManager : Singleton<ProgressManager>
         }
     }
 
-    public void SetSpinnerCanRevive(bool e)
+    public void SetSpinnerCanRevive(bool canRevive)
     {
-        canReviveInGame = e;
+        canReviveInGame = canRevive;
         PlayerPrefs.SetInt("SpinnerCanRevive", canReviveInGame ? 1 : 0);
     }
 
@@ -855,36 +855,36 @@ public class ProgressManager : Singleton<ProgressManager>
             tournamentWinCount = PlayerPrefs.GetInt("TournamentWinCount");
 
             // Skin and trail 1 default to unlocked when their keys are missing.
-            skin_1_Unlocked = PlayerPrefs.GetInt("Skin_1_Unlocked", 1) == 1 ? true : false; ;
-            skin_2_Unlocked = PlayerPrefs.GetInt("Skin_2_Unlocked", 0) == 1 ? true : false;
-            skin_3_Unlocked = PlayerPrefs.GetInt("Skin_3_Unlocked", 0) == 1 ? true : false;
-            skin_4_Unlocked = PlayerPrefs.GetInt("Skin_4_Unlocked", 0) == 1 ? true : false;
-            skin_5_Unlocked = PlayerPrefs.GetInt("Skin_5_Unlocked", 0) == 1 ? true : false;
-            skin_6_Unlocked = PlayerPrefs.GetInt("Skin_6_Unlocked", 0) == 1 ? true : false;
-            skin_7_Unlocked = PlayerPrefs.GetInt("Skin_7_Unlocked", 0) == 1 ? true : false;
-            skin_8_Unlocked = PlayerPrefs.GetInt("Skin_8_Unlocked", 0) == 1 ? true : false;
-            skin_9_Unlocked = PlayerPrefs.GetInt("Skin_9_Unlocked", 0) == 1 ? true : false;
-            skin_10_Unlocked = PlayerPrefs.GetInt("Skin_10_Unlocked", 0) == 1 ? true : false;
-            skin_11_Unlocked = PlayerPrefs.GetInt("Skin_11_Unlocked", 0) == 1 ? true : false;
+            skin_1_Unlocked = PlayerPrefs.GetInt("Skin_1_Unlocked", 1) == 1;
+            skin_2_Unlocked = PlayerPrefs.GetInt("Skin_2_Unlocked", 0) == 1;
+            skin_3_Unlocked = PlayerPrefs.GetInt("Skin_3_Unlocked", 0) == 1;
+            skin_4_Unlocked = PlayerPrefs.GetInt("Skin_4_Unlocked", 0) == 1;
+            skin_5_Unlocked = PlayerPrefs.GetInt("Skin_5_Unlocked", 0) == 1;
+            skin_6_Unlocked = PlayerPrefs.GetInt("Skin_6_Unlocked", 0) == 1;
+            skin_7_Unlocked = PlayerPrefs.GetInt("Skin_7_Unlocked", 0) == 1;
+            skin_8_Unlocked = PlayerPrefs.GetInt("Skin_8_Unlocked", 0) == 1;
+            skin_9_Unlocked = PlayerPrefs.GetInt("Skin_9_Unlocked", 0) == 1;
+            skin_10_Unlocked = PlayerPrefs.GetInt("Skin_10_Unlocked", 0) == 1;
+            skin_11_Unlocked = PlayerPrefs.GetInt("Skin_11_Unlocked", 0) == 1;
 
 
 
-            trail_1_Unlocked = PlayerPrefs.GetInt("Trail_1_Unlocked", 1) == 1 ? true : false; ;
-            trail_2_Unlocked = PlayerPrefs.GetInt("Trail_2_Unlocked", 0) == 1 ? true : false;
-            trail_3_Unlocked = PlayerPrefs.GetInt("Trail_3_Unlocked", 0) == 1 ? true : false;
-            trail_4_Unlocked = PlayerPrefs.GetInt("Trail_4_Unlocked", 0) == 1 ? true : false;
-            trail_5_Unlocked = PlayerPrefs.GetInt("Trail_5_Unlocked", 0) == 1 ? true : false;
-            trail_6_Unlocked = PlayerPrefs.GetInt("Trail_6_Unlocked", 0) == 1 ? true : false;
-            trail_7_Unlocked = PlayerPrefs.GetInt("Trail_7_Unlocked", 0) == 1 ? true : false;
-            trail_8_Unlocked = PlayerPrefs.GetInt("Trail_8_Unlocked", 0) == 1 ? true : false;
-            trail_9_Unlocked = PlayerPrefs.GetInt("Trail_9_Unlocked", 0) == 1 ? true : false;
-            trail_10_Unlocked = PlayerPrefs.GetInt("Trail_10_Unlocked", 0) == 1 ? true : false;
-            trail_11_Unlocked = PlayerPrefs.GetInt("Trail_11_Unlocked", 0) == 1 ? true : false;
+            trail_1_Unlocked = PlayerPrefs.GetInt("Trail_1_Unlocked", 1) == 1;
+            trail_2_Unlocked = PlayerPrefs.GetInt("Trail_2_Unlocked", 0) == 1;
+            trail_3_Unlocked = PlayerPrefs.GetInt("Trail_3_Unlocked", 0) == 1;
+            trail_4_Unlocked = PlayerPrefs.GetInt("Trail_4_Unlocked", 0) == 1;
+            trail_5_Unlocked = PlayerPrefs.GetInt("Trail_5_Unlocked", 0) == 1;
+            trail_6_Unlocked = PlayerPrefs.GetInt("Trail_6_Unlocked", 0) == 1;
+            trail_7_Unlocked = PlayerPrefs.GetInt("Trail_7_Unlocked", 0) == 1;
+            trail_8_Unlocked = PlayerPrefs.GetInt("Trail_8_Unlocked", 0) == 1;
+            trail_9_Unlocked = PlayerPrefs.GetInt("Trail_9_Unlocked", 0) == 1;
+            trail_10_Unlocked = PlayerPrefs.GetInt("Trail_10_Unlocked", 0) == 1;
+            trail_11_Unlocked = PlayerPrefs.GetInt("Trail_11_Unlocked", 0) == 1;
 
             lastUsedSkinName = PlayerPrefs.GetString("LastUsedSkinName", "OG Spinner");
             lastUsedTrailName = PlayerPrefs.GetString("LastUsedTrailName", "OG Spinner");
 
-            canReviveInGame = PlayerPrefs.GetInt("SpinnerCanRevive", 0) == 1 ? true : false;
+            canReviveInGame = PlayerPrefs.GetInt("SpinnerCanRevive", 0) == 1;
         }
 
     }
