@@ -803,90 +803,88 @@ public class ProgressManager : Singleton<ProgressManager>
 
             PlayerPrefs.SetInt("SpinnerCanRevive", 0);
         }
-        {
-            coin = PlayerPrefs.GetInt("Coin");
-            xp = PlayerPrefs.GetInt("XP");
 
-            // Level is derived from XP and never loaded directly, despite the "Level" key written
-            // on first launch.
-            CalculateLevel();
+        coin = PlayerPrefs.GetInt("Coin");
+        xp = PlayerPrefs.GetInt("XP");
 
-            chapter_1_win = PlayerPrefs.GetInt("Chapter_One_Win");
-            chapter_2_win = PlayerPrefs.GetInt("Chapter_Two_Win");
-            chapter_3_win = PlayerPrefs.GetInt("Chapter_Three_Win");
-            chapter_4_win = PlayerPrefs.GetInt("Chapter_Four_Win");
-            chapter_5_win = PlayerPrefs.GetInt("Chapter_Five_Win");
-            chapter_6_win = PlayerPrefs.GetInt("Chapter_Six_Win");
-            chapter_7_win = PlayerPrefs.GetInt("Chapter_Seven_Win");
-            chapter_8_win = PlayerPrefs.GetInt("Chapter_Eight_Win");
-            chapter_9_win = PlayerPrefs.GetInt("Chapter_Nine_Win");
-            chapter_10_win = PlayerPrefs.GetInt("Chapter_Ten_Win");
-            chapter_11_win = PlayerPrefs.GetInt("Chapter_Eleven_Win");
-            chapter_5_5_win = PlayerPrefs.GetInt("Chapter_Five_Five_Win");
-            chapter_6_5_win = PlayerPrefs.GetInt("Chapter_Six_Five_Win");
-            chapter_vip_win = PlayerPrefs.GetInt("Chapter_Vip_Win");
+        // Level is derived from XP and never loaded directly, despite the "Level" key written
+        // on first launch.
+        CalculateLevel();
 
-            win_1 = PlayerPrefs.GetInt("Win_One_Event");
-            win_2 = PlayerPrefs.GetInt("Win_Two_Event");
-            win_3 = PlayerPrefs.GetInt("Win_Three_Event");
-            win_4 = PlayerPrefs.GetInt("Win_Four_Event");
-            win_5 = PlayerPrefs.GetInt("Win_Five_Event");
-            win_6 = PlayerPrefs.GetInt("Win_Six_Event");
-            win_7 = PlayerPrefs.GetInt("Win_Seven_Event");
-            win_8 = PlayerPrefs.GetInt("Win_Eight_Event");
-            win_9 = PlayerPrefs.GetInt("Win_Nine_Event");
-            win_10 = PlayerPrefs.GetInt("Win_Ten_Event");
-            win_11 = PlayerPrefs.GetInt("Win_Eleven_Event");
-            win_5_5 = PlayerPrefs.GetInt("Chapter_Five_Five_Event_Win");
-            win_6_5 = PlayerPrefs.GetInt("Chapter_Six_Five_Event_Win");
+        chapter_1_win = PlayerPrefs.GetInt("Chapter_One_Win");
+        chapter_2_win = PlayerPrefs.GetInt("Chapter_Two_Win");
+        chapter_3_win = PlayerPrefs.GetInt("Chapter_Three_Win");
+        chapter_4_win = PlayerPrefs.GetInt("Chapter_Four_Win");
+        chapter_5_win = PlayerPrefs.GetInt("Chapter_Five_Win");
+        chapter_6_win = PlayerPrefs.GetInt("Chapter_Six_Win");
+        chapter_7_win = PlayerPrefs.GetInt("Chapter_Seven_Win");
+        chapter_8_win = PlayerPrefs.GetInt("Chapter_Eight_Win");
+        chapter_9_win = PlayerPrefs.GetInt("Chapter_Nine_Win");
+        chapter_10_win = PlayerPrefs.GetInt("Chapter_Ten_Win");
+        chapter_11_win = PlayerPrefs.GetInt("Chapter_Eleven_Win");
+        chapter_5_5_win = PlayerPrefs.GetInt("Chapter_Five_Five_Win");
+        chapter_6_5_win = PlayerPrefs.GetInt("Chapter_Six_Five_Win");
+        chapter_vip_win = PlayerPrefs.GetInt("Chapter_Vip_Win");
 
-            killCount = PlayerPrefs.GetInt("KillCount");
+        win_1 = PlayerPrefs.GetInt("Win_One_Event");
+        win_2 = PlayerPrefs.GetInt("Win_Two_Event");
+        win_3 = PlayerPrefs.GetInt("Win_Three_Event");
+        win_4 = PlayerPrefs.GetInt("Win_Four_Event");
+        win_5 = PlayerPrefs.GetInt("Win_Five_Event");
+        win_6 = PlayerPrefs.GetInt("Win_Six_Event");
+        win_7 = PlayerPrefs.GetInt("Win_Seven_Event");
+        win_8 = PlayerPrefs.GetInt("Win_Eight_Event");
+        win_9 = PlayerPrefs.GetInt("Win_Nine_Event");
+        win_10 = PlayerPrefs.GetInt("Win_Ten_Event");
+        win_11 = PlayerPrefs.GetInt("Win_Eleven_Event");
+        win_5_5 = PlayerPrefs.GetInt("Chapter_Five_Five_Event_Win");
+        win_6_5 = PlayerPrefs.GetInt("Chapter_Six_Five_Event_Win");
 
-            wins = PlayerPrefs.GetInt("Wins");
-            currentWinStreak = PlayerPrefs.GetInt("CurrentWinStreak");
-            maxWinStreak = PlayerPrefs.GetInt("MaxWinStreak");
-            reviveCount = PlayerPrefs.GetInt("ReviveCount");
-            skinUnlockedCount = PlayerPrefs.GetInt("SkinUnlockedCount");
-            trailUnlockedCount = PlayerPrefs.GetInt("TrailUnlockedCount");
+        killCount = PlayerPrefs.GetInt("KillCount");
 
-            winState = PlayerPrefs.GetInt("WinState");
-            totalMatch = PlayerPrefs.GetInt("TotalMatch");
-            matchWinCount = PlayerPrefs.GetInt("MatchWinCount");
-            tournamentWinCount = PlayerPrefs.GetInt("TournamentWinCount");
+        wins = PlayerPrefs.GetInt("Wins");
+        currentWinStreak = PlayerPrefs.GetInt("CurrentWinStreak");
+        maxWinStreak = PlayerPrefs.GetInt("MaxWinStreak");
+        reviveCount = PlayerPrefs.GetInt("ReviveCount");
+        skinUnlockedCount = PlayerPrefs.GetInt("SkinUnlockedCount");
+        trailUnlockedCount = PlayerPrefs.GetInt("TrailUnlockedCount");
 
-            // Skin and trail 1 default to unlocked when their keys are missing.
-            skin_1_Unlocked = PlayerPrefs.GetInt("Skin_1_Unlocked", 1) == 1;
-            skin_2_Unlocked = PlayerPrefs.GetInt("Skin_2_Unlocked", 0) == 1;
-            skin_3_Unlocked = PlayerPrefs.GetInt("Skin_3_Unlocked", 0) == 1;
-            skin_4_Unlocked = PlayerPrefs.GetInt("Skin_4_Unlocked", 0) == 1;
-            skin_5_Unlocked = PlayerPrefs.GetInt("Skin_5_Unlocked", 0) == 1;
-            skin_6_Unlocked = PlayerPrefs.GetInt("Skin_6_Unlocked", 0) == 1;
-            skin_7_Unlocked = PlayerPrefs.GetInt("Skin_7_Unlocked", 0) == 1;
-            skin_8_Unlocked = PlayerPrefs.GetInt("Skin_8_Unlocked", 0) == 1;
-            skin_9_Unlocked = PlayerPrefs.GetInt("Skin_9_Unlocked", 0) == 1;
-            skin_10_Unlocked = PlayerPrefs.GetInt("Skin_10_Unlocked", 0) == 1;
-            skin_11_Unlocked = PlayerPrefs.GetInt("Skin_11_Unlocked", 0) == 1;
+        winState = PlayerPrefs.GetInt("WinState");
+        totalMatch = PlayerPrefs.GetInt("TotalMatch");
+        matchWinCount = PlayerPrefs.GetInt("MatchWinCount");
+        tournamentWinCount = PlayerPrefs.GetInt("TournamentWinCount");
+
+        // Skin and trail 1 default to unlocked when their keys are missing.
+        skin_1_Unlocked = PlayerPrefs.GetInt("Skin_1_Unlocked", 1) == 1;
+        skin_2_Unlocked = PlayerPrefs.GetInt("Skin_2_Unlocked", 0) == 1;
+        skin_3_Unlocked = PlayerPrefs.GetInt("Skin_3_Unlocked", 0) == 1;
+        skin_4_Unlocked = PlayerPrefs.GetInt("Skin_4_Unlocked", 0) == 1;
+        skin_5_Unlocked = PlayerPrefs.GetInt("Skin_5_Unlocked", 0) == 1;
+        skin_6_Unlocked = PlayerPrefs.GetInt("Skin_6_Unlocked", 0) == 1;
+        skin_7_Unlocked = PlayerPrefs.GetInt("Skin_7_Unlocked", 0) == 1;
+        skin_8_Unlocked = PlayerPrefs.GetInt("Skin_8_Unlocked", 0) == 1;
+        skin_9_Unlocked = PlayerPrefs.GetInt("Skin_9_Unlocked", 0) == 1;
+        skin_10_Unlocked = PlayerPrefs.GetInt("Skin_10_Unlocked", 0) == 1;
+        skin_11_Unlocked = PlayerPrefs.GetInt("Skin_11_Unlocked", 0) == 1;
 
 
 
-            trail_1_Unlocked = PlayerPrefs.GetInt("Trail_1_Unlocked", 1) == 1;
-            trail_2_Unlocked = PlayerPrefs.GetInt("Trail_2_Unlocked", 0) == 1;
-            trail_3_Unlocked = PlayerPrefs.GetInt("Trail_3_Unlocked", 0) == 1;
-            trail_4_Unlocked = PlayerPrefs.GetInt("Trail_4_Unlocked", 0) == 1;
-            trail_5_Unlocked = PlayerPrefs.GetInt("Trail_5_Unlocked", 0) == 1;
-            trail_6_Unlocked = PlayerPrefs.GetInt("Trail_6_Unlocked", 0) == 1;
-            trail_7_Unlocked = PlayerPrefs.GetInt("Trail_7_Unlocked", 0) == 1;
-            trail_8_Unlocked = PlayerPrefs.GetInt("Trail_8_Unlocked", 0) == 1;
-            trail_9_Unlocked = PlayerPrefs.GetInt("Trail_9_Unlocked", 0) == 1;
-            trail_10_Unlocked = PlayerPrefs.GetInt("Trail_10_Unlocked", 0) == 1;
-            trail_11_Unlocked = PlayerPrefs.GetInt("Trail_11_Unlocked", 0) == 1;
+        trail_1_Unlocked = PlayerPrefs.GetInt("Trail_1_Unlocked", 1) == 1;
+        trail_2_Unlocked = PlayerPrefs.GetInt("Trail_2_Unlocked", 0) == 1;
+        trail_3_Unlocked = PlayerPrefs.GetInt("Trail_3_Unlocked", 0) == 1;
+        trail_4_Unlocked = PlayerPrefs.GetInt("Trail_4_Unlocked", 0) == 1;
+        trail_5_Unlocked = PlayerPrefs.GetInt("Trail_5_Unlocked", 0) == 1;
+        trail_6_Unlocked = PlayerPrefs.GetInt("Trail_6_Unlocked", 0) == 1;
+        trail_7_Unlocked = PlayerPrefs.GetInt("Trail_7_Unlocked", 0) == 1;
+        trail_8_Unlocked = PlayerPrefs.GetInt("Trail_8_Unlocked", 0) == 1;
+        trail_9_Unlocked = PlayerPrefs.GetInt("Trail_9_Unlocked", 0) == 1;
+        trail_10_Unlocked = PlayerPrefs.GetInt("Trail_10_Unlocked", 0) == 1;
+        trail_11_Unlocked = PlayerPrefs.GetInt("Trail_11_Unlocked", 0) == 1;
 
-            lastUsedSkinName = PlayerPrefs.GetString("LastUsedSkinName", "OG Spinner");
-            lastUsedTrailName = PlayerPrefs.GetString("LastUsedTrailName", "OG Spinner");
+        lastUsedSkinName = PlayerPrefs.GetString("LastUsedSkinName", "OG Spinner");
+        lastUsedTrailName = PlayerPrefs.GetString("LastUsedTrailName", "OG Spinner");
 
-            canReviveInGame = PlayerPrefs.GetInt("SpinnerCanRevive", 0) == 1;
-        }
-
+        canReviveInGame = PlayerPrefs.GetInt("SpinnerCanRevive", 0) == 1;
     }
 
     /// <summary>
