@@ -88,13 +88,13 @@ public class Spinner : MonoBehaviour
     private Spinner enemy;
     Vector2 offset;
     Vector3 targetVelocity;
-    Vector3 p_d;
-    Vector3 s_ex_y;
-    Vector3 t_ex_y;
-    float s_d_t;
-    Vector3 p_d_c;
+    Vector3 toTarget;
+    Vector3 spinnerOnPlane;
+    Vector3 targetOnPlane;
+    float distanceToTarget;
+    Vector3 toTargetClamped;
     int playerIndex;
-    int p;
+    int rerollIndex;
     Vector3 plusOneSpawnPosition;
     float multi;
 
@@ -259,8 +259,8 @@ public class Spinner : MonoBehaviour
                 // players, the pick stays on this top.
                 while (target == this.gameObject.transform && Singleton<PlayersManager>.Instance.players.Count > 1)
                 {
-                    p = UnityEngine.Random.Range(0, Singleton<PlayersManager>.Instance.players.Count);
-                    target = Singleton<PlayersManager>.Instance.players[p].transform;
+                    rerollIndex = UnityEngine.Random.Range(0, Singleton<PlayersManager>.Instance.players.Count);
+                    target = Singleton<PlayersManager>.Instance.players[rerollIndex].transform;
                 }
             }
         }
@@ -274,8 +274,8 @@ public class Spinner : MonoBehaviour
             target = Singleton<PlayersManager>.Instance.players[playerIndex].transform;
             while (target == this.gameObject.transform && Singleton<PlayersManager>.Instance.players.Count > 1)
             {
-                p = UnityEngine.Random.Range(0, Singleton<PlayersManager>.Instance.players.Count);
-                target = Singleton<PlayersManager>.Instance.players[p].transform;
+                rerollIndex = UnityEngine.Random.Range(0, Singleton<PlayersManager>.Instance.players.Count);
+                target = Singleton<PlayersManager>.Instance.players[rerollIndex].transform;
             }
         }
     }
@@ -527,7 +527,7 @@ public class Spinner : MonoBehaviour
                         direction = Vector2.ClampMagnitude(offset, 1.0f);
                         if (Singleton<SettingsManager>.Instance.joystickOn)
                         {
-                            joyEndPos = (Vector2)Camera.main.ViewportToScreenPoint(mouseDelta);
+                            joyEndPos = Camera.main.ViewportToScreenPoint(mouseDelta);
                             // Offsets the joystick knob by up to 55 screen units from the press
                             // point, in the drag direction. The sign matches the inverted movement
                             // below.
@@ -570,34 +570,34 @@ public class Spinner : MonoBehaviour
         {
             // The defensive type adds the two positions rather than subtracting, so it does not
             // head straight at its target.
-            p_d = target.position + spinner.position;
+            toTarget = target.position + spinner.position;
         }
         else
         {
-            p_d = target.position - spinner.position;
+            toTarget = target.position - spinner.position;
         }
-        s_ex_y = new Vector3(spinner.position.x, 0, spinner.position.z);
-        t_ex_y = new Vector3(target.transform.position.x, 0, target.transform.position.z);
-        s_d_t = Vector3.Distance(s_ex_y, t_ex_y);
+        spinnerOnPlane = new Vector3(spinner.position.x, 0, spinner.position.z);
+        targetOnPlane = new Vector3(target.transform.position.x, 0, target.transform.position.z);
+        distanceToTarget = Vector3.Distance(spinnerOnPlane, targetOnPlane);
         // Clamped to length 1, so speed alone sets the magnitude once the target is more than one
         // unit away.
-        p_d_c = Vector3.ClampMagnitude(p_d, 1f);
+        toTargetClamped = Vector3.ClampMagnitude(toTarget, 1f);
 
         switch (aiType)
         {
             case AIType.aggresive:
-                if (s_d_t > 20f)
+                if (distanceToTarget > 20f)
                 {
-                    MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 1.25f);
+                    MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 1.25f);
                 }
                 else
                 {
-                    MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 1.5f);
+                    MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 1.5f);
                 }
                 break;
             case AIType.offansive:
                 multi = 0;
-                if (s_d_t > 10f)
+                if (distanceToTarget > 10f)
                 {
                     multi = 1.25f;
                 }
@@ -606,35 +606,35 @@ public class Spinner : MonoBehaviour
                     multi = 0.75f;
                 }
 
-                MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * multi);
+                MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * multi);
                 break;
             case AIType.defansive:
-                MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 1.25f);
+                MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 1.25f);
                 break;
             case AIType.aggresive2:
-                if (s_d_t > 20f)
+                if (distanceToTarget > 20f)
                 {
-                    MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 1.25f);
+                    MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 1.25f);
                 }
                 else
                 {
-                    MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 1.5f);
+                    MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 1.5f);
                 }
                 break;
             case AIType.center:
                 // The center type lunges at 2.5× only inside the 8–11 unit ring around its point,
                 // and drifts gently elsewhere.
-                if (s_d_t < 11f && s_d_t >= 8f)
+                if (distanceToTarget < 11f && distanceToTarget >= 8f)
                 {
-                    MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 2.5f);
+                    MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 2.5f);
                 }
-                else if (s_d_t >= 11f)
+                else if (distanceToTarget >= 11f)
                 {
-                    MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 0.5f);
+                    MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 0.5f);
                 }
-                else if (s_d_t < 8f)
+                else if (distanceToTarget < 8f)
                 {
-                    MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 0.5f);
+                    MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 0.5f);
                 }
 
                 break;
@@ -652,50 +652,50 @@ public class Spinner : MonoBehaviour
     {
         if (aiType == AIType.defansive)
         {
-            p_d = target.position + spinner.position;
+            toTarget = target.position + spinner.position;
         }
         else
         {
-            p_d = target.position - spinner.position;
+            toTarget = target.position - spinner.position;
         }
-        s_ex_y = new Vector3(spinner.position.x, 0, spinner.position.z);
-        t_ex_y = new Vector3(target.transform.position.x, 0, target.transform.position.z);
-        s_d_t = Vector3.Distance(s_ex_y, t_ex_y);
-        p_d_c = Vector3.ClampMagnitude(p_d, 1f);
+        spinnerOnPlane = new Vector3(spinner.position.x, 0, spinner.position.z);
+        targetOnPlane = new Vector3(target.transform.position.x, 0, target.transform.position.z);
+        distanceToTarget = Vector3.Distance(spinnerOnPlane, targetOnPlane);
+        toTargetClamped = Vector3.ClampMagnitude(toTarget, 1f);
         if (aiType == AIType.aggresive)
         {
-            if (s_d_t > 30)
+            if (distanceToTarget > 30)
             {
-                MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * (2.5f * speedMultipier));
+                MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * (2.5f * speedMultipier));
             }
-            else if (s_d_t < 10)
+            else if (distanceToTarget < 10)
             {
-                MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * (2.25f * speedMultipier));
+                MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * (2.25f * speedMultipier));
             }
             else
             {
-                MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed);
+                MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed);
             }
         }
         else if (aiType == AIType.clumpsy)
         {
             if (!onTopOfTheHill)
             {
-                if(s_d_t > 3f)
+                if(distanceToTarget > 3f)
                 {
                     if (Singleton<GameManager>.Instance.gameMode == GameManager.GameMode.Normal)
                     {
                         target = Hill.current.top.transform;
-                        MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed);
+                        MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed);
                     }
                     else
                     {
-                        MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * (1 * speedMultipier));
+                        MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * (1 * speedMultipier));
                     }
                 }
                 else
                 {
-                    MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * (1 * speedMultipier));
+                    MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * (1 * speedMultipier));
                 }
             }
             else
@@ -705,18 +705,18 @@ public class Spinner : MonoBehaviour
                 if (Hill.current.onTopSpinners.Count > 0 && Hill.current.onTopSpinners[0] != this)
                 {
                     target = Hill.current.onTopSpinners[0].transform;
-                    MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 2.5f);
+                    MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 2.5f);
                 }
                 else if (Hill.current.onTopSpinners.Count == 0 || Hill.current.onTopSpinners == null)
                 {
                     target = Hill.current.top.transform;
-                    if (s_d_t > 0.75f)
+                    if (distanceToTarget > 0.75f)
                     {
-                        MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 2f);
+                        MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 2f);
                     }
                     else
                     {
-                        MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 3f);
+                        MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 3f);
                     }
                 }
                 else
@@ -731,7 +731,7 @@ public class Spinner : MonoBehaviour
         }
         else
         {
-            MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * 1.25f);
+            MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * 1.25f);
         }
     }
 
@@ -739,41 +739,41 @@ public class Spinner : MonoBehaviour
     {
         if (aiType == AIType.defansive)
         {
-            p_d = target.position + spinner.position;
+            toTarget = target.position + spinner.position;
         }
         else
         {
-            p_d = target.position - spinner.position;
+            toTarget = target.position - spinner.position;
         }
-        s_ex_y = new Vector3(spinner.position.x, 0, spinner.position.z);
-        t_ex_y = new Vector3(target.transform.position.x, 0, target.transform.position.z);
-        s_d_t = Vector3.Distance(s_ex_y, t_ex_y);
-        p_d_c = Vector3.ClampMagnitude(p_d, 1f);
+        spinnerOnPlane = new Vector3(spinner.position.x, 0, spinner.position.z);
+        targetOnPlane = new Vector3(target.transform.position.x, 0, target.transform.position.z);
+        distanceToTarget = Vector3.Distance(spinnerOnPlane, targetOnPlane);
+        toTargetClamped = Vector3.ClampMagnitude(toTarget, 1f);
         if (aiType == AIType.aggresive)
         {
-            MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed);
+            MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed);
         }
         else if (aiType == AIType.clumpsy)
         {
-            if (s_d_t >= 6.5f)
+            if (distanceToTarget >= 6.5f)
             {
-                MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * (1.25f*speedMultipier));
+                MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * (1.25f*speedMultipier));
             }
             else
             {
-                if (s_d_t < 6f)
+                if (distanceToTarget < 6f)
                 {
-                    MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * (speed * (0.25f*speedMultipier)));
+                    MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * (speed * (0.25f*speedMultipier)));
                 }
-                else if (s_d_t > 0.05f)
+                else if (distanceToTarget > 0.05f)
                 {
-                    MoveSpinner(new Vector3(p_d_c.x, 0, p_d_c.z) * speed * speedMultipier);
+                    MoveSpinner(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed * speedMultipier);
                 }
             }
         }
         else
         {
-            MoveAI(new Vector3(p_d_c.x, 0, p_d_c.z) * speed);
+            MoveAI(new Vector3(toTargetClamped.x, 0, toTargetClamped.z) * speed);
         }
     }
     /// <summary>
@@ -1186,7 +1186,7 @@ public class Spinner : MonoBehaviour
                 {
                     // In Crown mode a hit breaks someone only when impact speed passes the
                     // threshold, which rises with experience, for example ×2 at 9 experience.
-                    if (collision.relativeVelocity.magnitude > threshold * (1 + ((float)experience / 9f)))
+                    if (collision.relativeVelocity.magnitude > threshold * (1 + (experience / 9f)))
                     {
                         if (controllerType == ControllerType.player && enemy.controllerType == ControllerType.AI)
                         {
@@ -1240,11 +1240,11 @@ public class Spinner : MonoBehaviour
                 {
                     // Precedence makes this forceAmount + experience/20 rather than a multiplier,
                     // for example 8 + 10/20 = 8.5.
-                    forceAmount = forceAmount * 1 + (((float)experience) / 20f);
+                    forceAmount = forceAmount * 1 + (experience / 20f);
                 }
                 else if (experience < enemy.experience)
                 {
-                    forceAmount = forceAmount * 1 - (((float)enemy.experience) / 20f);
+                    forceAmount = forceAmount * 1 - (enemy.experience / 20f);
                 }
 
                 // The push goes to the other body along the negated contact normal, on the ground
