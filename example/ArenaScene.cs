@@ -174,8 +174,7 @@ public class ArenaScene
             {
                 if (Meet(tops[i], tops[j]))
                 {
-                    tops[i].SendMessage("OnCollisionEnter", Hit(tops[i], tops[j]));
-                    tops[j].SendMessage("OnCollisionEnter", Hit(tops[j], tops[i]));
+                    Collide(tops[i], tops[j]);
                 }
             }
         }
@@ -216,9 +215,18 @@ public class ArenaScene
     }
 
     /// <summary>
+    /// Sends each of the two tops its side of their collision, as the engine does.
+    /// </summary>
+    public static void Collide(GameObject a, GameObject b)
+    {
+        a.SendMessage("OnCollisionEnter", Hit(a, b));
+        b.SendMessage("OnCollisionEnter", Hit(b, a));
+    }
+
+    /// <summary>
     /// The collision as self sees it: the normal points from other to self.
     /// </summary>
-    public static Collision Hit(GameObject self, GameObject other)
+    static Collision Hit(GameObject self, GameObject other)
     {
         Vector3 normal = Flat(self.transform.position - other.transform.position).normalized;
         ContactPoint contact = new ContactPoint { point = (self.transform.position + other.transform.position) / 2, normal = normal };

@@ -16,11 +16,7 @@ public class SpinnerTests : SceneTests
         return new Collision { gameObject = new GameObject("Wall") { tag = tag }, contacts = new[] { new ContactPoint { normal = normal } } };
     }
 
-    static void Hit(Spinner a, Spinner b)
-    {
-        a.gameObject.SendMessage("OnCollisionEnter", ArenaScene.Hit(a.gameObject, b.gameObject));
-        b.gameObject.SendMessage("OnCollisionEnter", ArenaScene.Hit(b.gameObject, a.gameObject));
-    }
+    static void Hit(Spinner a, Spinner b) => ArenaScene.Collide(a.gameObject, b.gameObject);
 
     [Fact]
     public void StartSpawnsAndInitsThePlayerAndTheAIs()
